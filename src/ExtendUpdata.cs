@@ -106,16 +106,16 @@ namespace NetMassUpdate
                // UpList holds three bytes per device: extension address, then the two version
                // parts. For j = 1 it reads UpList[3], [4] and [5], so bytes 2 and 7 in [4] and [5]
                // show as "V2.7".
-               for (int j = 0; j < DownLoad.UpdataThreadPool[e.Index].DeviceCount; j++)
+               for (int j = 0; j < DownLoad.UpdataTask[e.Index].DeviceCount; j++)
                 {
                     //实例化了一个子项.
                     ListViewItem lvi = new ListViewItem();
-                    lvi.Text = GetDeviceName(DownLoad.UpdataThreadPool[e.Index].UpList[j * 3]);
-                    lvi.SubItems.Add(DownLoad.UpdataThreadPool[e.Index].Target.ToString());
+                    lvi.Text = GetDeviceName(DownLoad.UpdataTask[e.Index].UpList[j * 3]);
+                    lvi.SubItems.Add(DownLoad.UpdataTask[e.Index].Target.ToString());
                     // Column 2 takes the address byte as decimal text, which button1_Click later
                     // parses back with Convert.ToByte.
-                    lvi.SubItems.Add(DownLoad.UpdataThreadPool[e.Index].UpList[j * 3].ToString());
-                    lvi.SubItems.Add("V" + DownLoad.UpdataThreadPool[e.Index].UpList[j * 3 + 1].ToString() + "." + DownLoad.UpdataThreadPool[e.Index].UpList[j * 3 + 2].ToString());
+                    lvi.SubItems.Add(DownLoad.UpdataTask[e.Index].UpList[j * 3].ToString());
+                    lvi.SubItems.Add("V" + DownLoad.UpdataTask[e.Index].UpList[j * 3 + 1].ToString() + "." + DownLoad.UpdataTask[e.Index].UpList[j * 3 + 2].ToString());
                     if (Globel.Language == (int)SysLanage.Chinese)
                     {
                         lvi.SubItems.Add("未升级");
@@ -403,8 +403,9 @@ namespace NetMassUpdate
 
         private void mtxtSIP1_TextChanged(object sender, EventArgs e)
         {
-            // An empty box is skipped because Convert.ToInt16 cannot parse "".
-            if (mtxtSIP1.Text == "")  return;
+            // An empty box is skipped because Convert.ToInt16 cannot parse "". Text is trimmed first:
+            // under Mono an empty box still holds its prompt spaces.
+            if (mtxtSIP1.Text.Trim() == "")  return;
             // Mask "999" allows at most 999, which fits Int16. Setting "255" raises TextChanged
             // once more, and that call stops because 255 is not above 255.
             if (Convert.ToInt16(mtxtSIP1.Text.Trim()) > 255) mtxtSIP1.Text = "255";
@@ -412,43 +413,43 @@ namespace NetMassUpdate
 
         private void mtxtSIP2_TextChanged(object sender, EventArgs e)
         {
-            if (mtxtSIP2.Text == "") return;
+            if (mtxtSIP2.Text.Trim() == "") return;
             if (Convert.ToInt16(mtxtSIP2.Text.Trim()) > 255) mtxtSIP2.Text = "255";
         }
 
         private void mtxtSIP3_TextChanged(object sender, EventArgs e)
         {
-            if (mtxtSIP3.Text == "") return;
+            if (mtxtSIP3.Text.Trim() == "") return;
             if (Convert.ToInt16(mtxtSIP3.Text.Trim()) > 255) mtxtSIP3.Text = "255";
         }
 
         private void mtxtSIP4_TextChanged(object sender, EventArgs e)
         {
-            if (mtxtSIP4.Text == "") return;
+            if (mtxtSIP4.Text.Trim() == "") return;
             if (Convert.ToInt16(mtxtSIP4.Text.Trim()) > 255) mtxtSIP4.Text = "255";
         }
 
         private void mtxtEIP1_TextChanged(object sender, EventArgs e)
         {
-            if (mtxtEIP1.Text == "")  return;
+            if (mtxtEIP1.Text.Trim() == "")  return;
             if (Convert.ToInt16(mtxtEIP1.Text.Trim()) > 255) mtxtEIP1.Text = "255";
         }
 
         private void mtxtEIP2_TextChanged(object sender, EventArgs e)
         {
-            if (mtxtEIP2.Text == "") return;
+            if (mtxtEIP2.Text.Trim() == "") return;
             if (Convert.ToInt16(mtxtEIP2.Text.Trim()) > 255) mtxtEIP2.Text = "255";
         }
 
         private void mtxtEIP3_TextChanged(object sender, EventArgs e)
         {
-            if (mtxtEIP3.Text == "") return;
+            if (mtxtEIP3.Text.Trim() == "") return;
             if (Convert.ToInt16(mtxtEIP3.Text.Trim()) > 255) mtxtEIP3.Text = "255";
         }
 
         private void mtxtEIP4_TextChanged(object sender, EventArgs e)
         {
-            if (mtxtEIP4.Text == "") return;
+            if (mtxtEIP4.Text.Trim() == "") return;
             if (Convert.ToInt16(mtxtEIP4.Text.Trim()) > 255) mtxtEIP4.Text = "255";
         }
 

@@ -28,11 +28,11 @@ namespace NetMassUpdate
             {
                 // Reading Language runs the Globel static constructor, which loads Config.ini; a
                 // value matching neither language shows no notice but still exits.
-                if (Globel.Language == ((ushort)LanguageType.Chinese))
+                if (Globel.Language == ((ushort)SysLanage.Chinese))
                 {
                     MessageBox.Show("程序已经运行!", "提示");
                 }
-                else if (Globel.Language == ((ushort)LanguageType.English))
+                else if (Globel.Language == ((ushort)SysLanage.English))
                 {
                     MessageBox.Show("Process is Exist!", "Tips");
                 }

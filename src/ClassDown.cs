@@ -180,7 +180,7 @@ namespace NetMassUpdate
                     {
                         IPEndPoint from = null;
                         byte[] reply = udp.Receive(ref from);
-                        bool match = reply.Length >= 3 && reply.Length >= same && reply[0] == (request[0] | 0x80);
+                        bool match = reply.Length >= Math.Max(3, same) && reply[0] == (request[0] | 0x80);
                         for (int j = 1; match && j < same; j++) match = reply[j] == request[j];
                         if (match) return reply;
                     }

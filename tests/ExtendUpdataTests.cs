@@ -18,6 +18,8 @@ namespace NetMassUpdate.Tests
 {
     public class ExtendUpdataTests
     {
+        private static readonly string[] Boxes = { "mtxtSIP1", "mtxtSIP2", "mtxtSIP3", "mtxtSIP4", "mtxtEIP1", "mtxtEIP2", "mtxtEIP3", "mtxtEIP4" };
+
         private static T Get<T>(Form form, string name) where T : Control
         {
             return (T)form.Controls[name];
@@ -54,8 +56,7 @@ namespace NetMassUpdate.Tests
         private static ListView Search(ExtendUpdata form)
         {
             string[] range = { "127", "0", "0", "1", "127", "0", "0", "5" };
-            string[] boxes = { "mtxtSIP1", "mtxtSIP2", "mtxtSIP3", "mtxtSIP4", "mtxtEIP1", "mtxtEIP2", "mtxtEIP3", "mtxtEIP4" };
-            for (int i = 0; i < boxes.Length; i++) Get<MaskedTextBox>(form, boxes[i]).Text = range[i];
+            for (int i = 0; i < Boxes.Length; i++) Get<MaskedTextBox>(form, Boxes[i]).Text = range[i];
             Get<Button>(form, "btnSearch").PerformClick();
             return Get<ListView>(form, "lvUpdataList");
         }
@@ -111,7 +112,7 @@ namespace NetMassUpdate.Tests
         {
             using (ExtendUpdata form = Shown())
             {
-                foreach (string name in new[] { "mtxtSIP1", "mtxtSIP2", "mtxtSIP3", "mtxtSIP4", "mtxtEIP1", "mtxtEIP2", "mtxtEIP3", "mtxtEIP4" })
+                foreach (string name in Boxes)
                 {
                     MaskedTextBox box = Get<MaskedTextBox>(form, name);
                     box.Text = "";

@@ -315,6 +315,7 @@ namespace NetMassUpdate
                 // message and returns before any task is changed.
                 fs = new FileStream(Globel.FilePath, FileMode.Open,FileAccess.Read);
                 BinaryReader br = new BinaryReader(fs); 
+                br.Close();
             }
             catch
             {
@@ -396,7 +397,7 @@ namespace NetMassUpdate
             SelectFile.DefaultExt = "bin";
             SelectFile.FileName = "";
             SelectFile.Filter = "二进制文件(*.bin)|*.bin";
-            SelectFile.ShowDialog();
+            if (SelectFile.ShowDialog() != DialogResult.OK) return;
             txtFilePath.Text = SelectFile.FileName;
             Globel.FilePath = SelectFile.FileName;
         }
@@ -502,11 +503,12 @@ namespace NetMassUpdate
             // The terminal count starts from zero for this search.
             Globel.TerminalIndex = 0;
             string sIP, eIP;
-            // An empty box gives text such as "192..40.1", and IPAddress.Parse then throws
-            // FormatException.
+            IPAddress startIP, endIP;
+            // An empty box gives text such as "192..40.1", which is no address: nothing is searched.
             sIP = mtxtSIP1.Text.Trim() + "." + mtxtSIP2.Text.Trim() + "." + mtxtSIP3.Text.Trim() + "." + mtxtSIP4.Text.Trim();
             eIP = mtxtEIP1.Text.Trim() + "." + mtxtEIP2.Text.Trim() + "." + mtxtEIP3.Text.Trim() + "." + mtxtEIP4.Text.Trim();
-            DownLoad.Search(IPAddress.Parse(sIP), IPAddress .Parse(eIP));
+            if (IPAddress.TryParse(sIP, out startIP) && IPAddress.TryParse(eIP, out endIP))
+                DownLoad.Search(startIP, endIP);
             this.Enabled = true;
 
         }

@@ -23,9 +23,8 @@ namespace NetMassUpdate
             TerminalIndex = 0;
             // The path depends on the current working directory, not the executable's folder.
             INIClass ini_self = new INIClass(Environment.CurrentDirectory + "\\Config.ini");
-            // Convert.ToUInt16 throws on non-numeric or out-of-range text, failing type
-            // initialization.
-            Language = Convert.ToUInt16(ini_self.IniReadValue("LANGUAGE", "CurLanguage"));
+            // A missing file or key, or text that is no UInt16, leaves 0: the Chinese texts.
+            UInt16.TryParse(ini_self.IniReadValue("LANGUAGE", "CurLanguage"), out Language);
         }  
     }
 }

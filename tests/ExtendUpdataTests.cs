@@ -69,6 +69,19 @@ namespace NetMassUpdate.Tests
         [Fact]
         public void StartShowsTheTextsAndColumnsOfTheConfiguredLanguage()
         {
+            // Started from a folder without Config.ini, the program falls back to the Chinese texts.
+            string dir = Environment.CurrentDirectory, empty = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+            Environment.CurrentDirectory = empty;
+            try
+            {
+                Globel.Language = (int)SysLanage.English;
+                typeof(Globel).TypeInitializer.Invoke(null, null);
+            }
+            finally
+            {
+                Environment.CurrentDirectory = dir;
+                Directory.Delete(empty);
+            }
             Assert.Equal((int)SysLanage.Chinese, Globel.Language);
             using (ExtendUpdata form = Shown())
             {
@@ -140,6 +153,11 @@ namespace NetMassUpdate.Tests
                         "网络化报警终端|127.0.0.3|250|V3.0|未升级",
                     }, list.Items.Cast<ListViewItem>().Select(Row).OrderBy(r => r.Split('|')[1] + r, StringComparer.Ordinal));
                     Assert.Equal(2, Globel.TerminalIndex);
+                    // An empty box: no search, and the form is usable again.
+                    Get<MaskedTextBox>(form, "mtxtEIP2").Text = "";
+                    Get<Button>(form, "btnSearch").PerformClick();
+                    Assert.True(form.Enabled);
+                    Assert.Empty(list.Items);
                 }
             }
             finally

@@ -508,7 +508,9 @@ namespace NetMassUpdate
             sIP = mtxtSIP1.Text.Trim() + "." + mtxtSIP2.Text.Trim() + "." + mtxtSIP3.Text.Trim() + "." + mtxtSIP4.Text.Trim();
             eIP = mtxtEIP1.Text.Trim() + "." + mtxtEIP2.Text.Trim() + "." + mtxtEIP3.Text.Trim() + "." + mtxtEIP4.Text.Trim();
             if (IPAddress.TryParse(sIP, out startIP) && IPAddress.TryParse(eIP, out endIP))
+            {
                 DownLoad.Search(startIP, endIP);
+            }
             this.Enabled = true;
 
         }

@@ -76,7 +76,7 @@ namespace NetMassUpdate
             this.btnUpdata.TabIndex = 1;
             this.btnUpdata.Text = "开始升级";
             this.btnUpdata.UseVisualStyleBackColor = true;
-            this.btnUpdata.Click += new System.EventHandler(this.button1_Click);
+            this.btnUpdata.Click += new System.EventHandler(this.btnUpdata_Click);
             // 
             // label1
             // 

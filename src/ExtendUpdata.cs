@@ -112,7 +112,7 @@ namespace NetMassUpdate
                     ListViewItem lvi = new ListViewItem();
                     lvi.Text = GetDeviceName(DownLoad.UpdataTask[e.Index].UpList[j * 3]);
                     lvi.SubItems.Add(DownLoad.UpdataTask[e.Index].Target.ToString());
-                    // Column 2 takes the address byte as decimal text, which button1_Click later
+                    // Column 2 takes the address byte as decimal text, which btnUpdata_Click later
                     // parses back with Convert.ToByte.
                     lvi.SubItems.Add(DownLoad.UpdataTask[e.Index].UpList[j * 3].ToString());
                     lvi.SubItems.Add("V" + DownLoad.UpdataTask[e.Index].UpList[j * 3 + 1].ToString() + "." + DownLoad.UpdataTask[e.Index].UpList[j * 3 + 2].ToString());
@@ -305,7 +305,7 @@ namespace NetMassUpdate
             
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void btnUpdata_Click(object sender, EventArgs e)
         {
             //判断要升级的文件是否存在并可用
             FileStream fs;

@@ -332,7 +332,6 @@ namespace NetMassUpdate
             
 
             
-           IPAddress newip = new IPAddress(0);
            //统计下载升级子项下列表选中的项
             int num = 0;
             // Counts are reset first so a second click does not append to the previous selection.
